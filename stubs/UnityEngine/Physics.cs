@@ -21,7 +21,9 @@ namespace UnityEngine
 
         internal bool Touches(Collider other) => Enumerable.Range(0, 3).All(axis => Overlaps(other, axis, 0.05f));
 
-        internal IEnumerable<Collider> Solids() => SceneManager.Colliders().Where(c => c != this && c.enabled && !c.isTrigger);
+        internal bool Solid => enabled && !isTrigger;
+
+        internal IEnumerable<Collider> Solids() => SceneManager.Colliders().Where(c => c != this && c.Solid);
     }
 
     public class BoxCollider : Collider
@@ -73,7 +75,7 @@ namespace UnityEngine
         {
             hitInfo = default;
             float nearest = maxDistance;
-            foreach (var c in SceneManager.Colliders().Where(c => c.enabled && !c.isTrigger))
+            foreach (var c in SceneManager.Colliders().Where(c => c.Solid))
             {
                 float enter = 0, exit = float.MaxValue;
                 bool inside = true;
@@ -86,8 +88,9 @@ namespace UnityEngine
                         if (o < low || o > high) exit = -1;
                         continue;
                     }
-                    enter = Math.Max(enter, Math.Min((low - o) / d, (high - o) / d));
-                    exit = Math.Min(exit, Math.Max((low - o) / d, (high - o) / d));
+                    float toLow = (low - o) / d, toHigh = (high - o) / d;
+                    enter = Math.Max(enter, Math.Min(toLow, toHigh));
+                    exit = Math.Min(exit, Math.Max(toLow, toHigh));
                 }
                 if (!inside && enter <= exit && enter <= nearest)
                 {

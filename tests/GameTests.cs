@@ -187,7 +187,7 @@ public class GameTests
     }
 
     [Fact]
-    public void BigBoyeKeepsThePlatformFromTurningBackAtTheBottom()
+    public void BigBoyeKeepsThePlatformFromTurningBackUntilHeStepsOff()
     {
         Run("1 Alpha2");
         Run("170 D");
@@ -195,6 +195,9 @@ public class GameTests
         Assert.Equal(-5.5f, At("Platform").y, 1);
         Run("100");
         Assert.Equal(-5.5f, At("Platform").y, 1);
+        Run("60 D");
+        Run("100");
+        Assert.True(At("Platform").y > -5);
     }
 
     [Fact]

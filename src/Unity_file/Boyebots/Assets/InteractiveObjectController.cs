@@ -77,7 +77,7 @@ public class InteractiveObjectController : MonoBehaviour
                             direction = !direction;
                         }
                     }
-                    if (transform.position.y > (initY - 0.5f) && !direction)
+                    if ((transform.position.y > (initY - 0.5f) || !touchingBigBoye) && !direction)
                     {
                         transform.position = new Vector3(transform.position.x, transform.position.y - moveSpeed * Time.deltaTime);
                         if (transform.position.y < initY && !touchingBigBoye)

@@ -14,9 +14,9 @@ public class UIManager : MonoBehaviour
     {
         
     }
-    public void StartLevel(string MainLevel)
+    public void StartLevel(string levelName)
     {
-        SceneManager.LoadScene(MainLevel);
+        SceneManager.LoadScene(levelName);
     }
     public void ExitGame()
     {
